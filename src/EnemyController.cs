@@ -206,6 +206,7 @@ public class EnemyController : MonoBehaviour
 					newagent.SetDestination (new Vector3 (GameObject.FindWithTag ("Player").transform.position.x, GameObject.FindWithTag ("Player").transform.position.y + 0.5f, GameObject.FindWithTag ("Player").transform.position.z));
 					transform.LookAt (GameObject.FindWithTag ("Player").transform.position);
 					transform.GetComponent<Animator> ().SetBool ("isAttack1", true);
+					transform.GetComponent<SWS.navMove> ().enabled = false;
 
 				} else if (edistance > transform.GetComponent<UnityEngine.AI.NavMeshAgent> ().stoppingDistance) {
 					newagent.SetDestination (GameObject.FindWithTag ("Player").transform.position);
@@ -215,6 +216,7 @@ public class EnemyController : MonoBehaviour
 					transform.GetComponent<Animator> ().SetBool ("isWalking", false);
 					transform.GetComponent<Animator> ().SetBool ("isReact", false);
 					transform.GetChild (1).GetComponent<AudioSource> ().enabled = false;
+					transform.GetComponent<SWS.navMove> ().enabled = false;
 
 				}
 			} else {
@@ -225,8 +227,8 @@ public class EnemyController : MonoBehaviour
 				transform.GetComponent<Animator> ().SetBool ("isWalking", true);
 				transform.GetComponent<Animator> ().SetBool ("isReact", false);
 				transform.GetChild (1).GetComponent<AudioSource> ().enabled = false;
-				// Waypoint movement is re-enabled only for patrol; the hero branches leave navMove
-				// untouched, while the companion branches disable it.
+				// Waypoint movement is re-enabled only for patrol; the chase and attack branches
+				// disable it.
 				transform.GetComponent<SWS.navMove> ().enabled = true;
 
 			}

@@ -300,6 +300,7 @@ public class HeroController : MonoBehaviour
 		// The enemy lists are refreshed every frame, and the attack methods reuse these arrays, so
 		// they see the enemies found on the most recent frame.
 		KilledEnemies.text = KilledEnemyCount.ToString ();
+		CashEarned.text = TotalCash.ToString ();
 		enemies = GameObject.FindGameObjectsWithTag ("Enemy");
 		benemies = GameObject.FindGameObjectsWithTag ("BEnemy");
 		foreach (GameObject ae in enemies) {
@@ -327,9 +328,9 @@ public class HeroController : MonoBehaviour
 
 			}
 
-			// Death needs three things together: lifecount at or above 50, herohealth.lifeEnd set,
-			// and this enemy in its attack state. Distance is not checked here.
-			if (GameObject.FindWithTag ("MainCamera").GetComponent<herohealth> ().lifecount >= 50.0f) {
+			// Death needs three things together: lifecount run out (0 or less), herohealth.lifeEnd
+			// set, and this enemy in its attack state. Distance is not checked here.
+			if (GameObject.FindWithTag ("MainCamera").GetComponent<herohealth> ().lifecount <= 0f) {
 				if (ae.GetComponent<Animator> ().GetCurrentAnimatorStateInfo (0).IsName ("attack") && herohealth.lifeEnd) {
 					// The retag and the disabled colliders stop further hits and collisions with
 					// the dead hero. The fifth child's LineRenderer is hidden as well.
@@ -369,7 +370,7 @@ public class HeroController : MonoBehaviour
 
 			}
 
-			if (GameObject.FindWithTag ("MainCamera").GetComponent<herohealth> ().lifecount >= 50.0f) {
+			if (GameObject.FindWithTag ("MainCamera").GetComponent<herohealth> ().lifecount <= 0f) {
 				if (ab.GetComponent<Animator> ().GetCurrentAnimatorStateInfo (0).IsName ("attack") && herohealth.lifeEnd) {
 					transform.tag = "playerdead";
 					transform.GetComponent<Animator> ().SetBool ("isDead", true);
@@ -661,6 +662,10 @@ public class HeroController : MonoBehaviour
 		}
 		if (hit.collider.tag == "chair") {
 			isBomb = true;
+			if (!isBombmessage) {
+				BombMessage.gameObject.SetActive (true);
+				StartCoroutine ("textoffbomb");
+			}
 		}
 		// The isFlying check keeps ordinary walking on ground from resetting the buttons every
 		// frame.
