@@ -369,7 +369,7 @@ public class JobTests
 	public void ReSpawnEnemiesStartsANewRunAtRandomPoints ()
 	{
 		Assert.Empty (Spawns<EnemySpawner2> ("Police spawn position", new Vector3 (0, 0, -50), 0));
-		EnemySpawner2 spawner = GameObject.FindGameObjectsWithTag ("Untagged").Single (g => g.name == "spawner").GetComponent<EnemySpawner2> ();
+		EnemySpawner2 spawner = Named ("spawner").Single ().GetComponent<EnemySpawner2> ();
 		spawner.randomSpawnPositions = true;
 		spawner.reSpawnEnemies (3);
 		Until (() => false, 0.9f);
