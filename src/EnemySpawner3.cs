@@ -52,7 +52,7 @@ public class EnemySpawner3 : MonoBehaviour {
 			} else {
 				
 				// Falls back to the next point, or the previous one at the last index. With 3
-				// points, index 2 uses 1.
+				// points, index 2 uses 1; a lone point is used itself.
 				if (currentSpawnPosition != (spawnObjects.Length - 1)) {
 					
 					GameObject e = Instantiate (enemies [random], spawnObjects [currentSpawnPosition + 1].transform.position, spawnObjects [currentSpawnPosition + 1].transform.rotation) as GameObject;
@@ -60,7 +60,7 @@ public class EnemySpawner3 : MonoBehaviour {
 					
 				} else {
 					
-					GameObject e = Instantiate (enemies [random], spawnObjects [currentSpawnPosition - 1].transform.position, spawnObjects [currentSpawnPosition - 1].transform.rotation) as GameObject;
+					GameObject e = Instantiate (enemies [random], spawnObjects [Mathf.Max (0, currentSpawnPosition - 1)].transform.position, spawnObjects [Mathf.Max (0, currentSpawnPosition - 1)].transform.rotation) as GameObject;
 					e.transform.parent = enemyParent.transform;
 					
 				}
@@ -68,7 +68,7 @@ public class EnemySpawner3 : MonoBehaviour {
 
 			if(randomSpawnPositions)
 			{
-				currentSpawnPosition = Random.Range(0, spawnObjects.Length - 1);
+				currentSpawnPosition = Random.Range(0, spawnObjects.Length);
 			}
 
 			yield return new WaitForSeconds(spawnWait);

@@ -53,7 +53,7 @@ public class EnemySpawner5 : MonoBehaviour {
 			} else {
 				
 				// The neighbour is index+1, or index-1 when at the last point. With 5 points,
-				// index 4 uses 3.
+				// index 4 uses 3; with 1 point, index 0 uses 0.
 				if (currentSpawnPosition != (spawnObjects.Length - 1)) {
 					
 					GameObject e = Instantiate (enemies [random], spawnObjects [currentSpawnPosition + 1].transform.position, spawnObjects [currentSpawnPosition + 1].transform.rotation) as GameObject;
@@ -61,7 +61,7 @@ public class EnemySpawner5 : MonoBehaviour {
 					
 				} else {
 					
-					GameObject e = Instantiate (enemies [random], spawnObjects [currentSpawnPosition - 1].transform.position, spawnObjects [currentSpawnPosition - 1].transform.rotation) as GameObject;
+					GameObject e = Instantiate (enemies [random], spawnObjects [Mathf.Max (0, currentSpawnPosition - 1)].transform.position, spawnObjects [Mathf.Max (0, currentSpawnPosition - 1)].transform.rotation) as GameObject;
 					e.transform.parent = enemyParent.transform;
 					
 				}
@@ -69,7 +69,7 @@ public class EnemySpawner5 : MonoBehaviour {
 
 			if(randomSpawnPositions)
 			{
-				currentSpawnPosition = Random.Range(0, spawnObjects.Length - 1);
+				currentSpawnPosition = Random.Range(0, spawnObjects.Length);
 			}
 
 			yield return new WaitForSeconds(spawnWait);

@@ -156,8 +156,8 @@ public class HeroController : MonoBehaviour
 				GameObject.FindWithTag ("MainCamera").GetComponent<EnemySpawner1> ().eneCount  =	LevelManager.Instance.currentLevel.benemycount;
 				GameObject.FindWithTag ("MainCamera").GetComponent<EnemySpawner1> ().enabled = true;
 			}
-			// This stays true on every later frame, so LevelComplete is started again each frame
-			// until the timescale freeze in that coroutine stops Update.
+			// This stays true on every later frame; LevelComplete runs only once, through the
+			// islevelcomplete latch.
 			if (KilledEnemyCount >= 10) {
 				transform.GetComponent<Animator> ().SetBool ("isReact", false);
 				transform.GetComponent<Animator> ().SetBool ("isidle", true);
@@ -730,9 +730,14 @@ public class HeroController : MonoBehaviour
 	/// <summary>
 	/// The controls are hidden almost at once. The success dialog follows about 2.5 seconds later,
 	/// and only then is time frozen. The order matters because WaitForSeconds uses scaled time:
-	/// freezing first would leave the coroutine waiting forever.
+	/// freezing first would leave the coroutine waiting forever. The islevelcomplete latch ends any
+	/// later start at once, so the dialog is shown once.
 	/// </summary>
 	IEnumerator LevelComplete(){
+		if (islevelcomplete) {
+			yield break;
+		}
+		islevelcomplete = true;
 		yield return new WaitForSeconds (0.01f);
 		btns.SetActive (false);
 		joysticks.SetActive (false);

@@ -201,6 +201,10 @@ public class JobTests
 		s.Wait (2.5f);
 		Assert.True (s.dialogs.successdialog.activeSelf);
 		Assert.Equal (0f, Time.timeScale);
+		s.dialogs.successdialog.SetActive (false);
+		Time.timeScale = 1f;
+		s.Wait (3f);
+		Assert.False (s.dialogs.successdialog.activeSelf);
 	}
 
 	[Theory]
@@ -327,7 +331,7 @@ public class JobTests
 	}
 
 	// Job 11: a spawner on its own, with three points and a template that does not move.
-	static List<Vector3> Spawns<T> (string pointTag, Vector3 player, int count) where T : MonoBehaviour, new()
+	static List<Vector3> Spawns<T> (string pointTag, Vector3 player, int count, bool random = false) where T : MonoBehaviour, new()
 	{
 		Engine.Clear ();
 		foreach (Vector3 p in new [] { p0, p1, p2 })
@@ -340,6 +344,7 @@ public class JobTests
 		spawner.eneCount = count;
 		spawner.startWait = 1;
 		spawner.spawnWait = 0.5f;
+		spawner.randomSpawnPositions = random;
 		Until (() => false, 0.9f);
 		Assert.Empty (Named ("spawned(Clone)"));
 		Until (() => false, count * 0.5f + 0.5f);
@@ -377,6 +382,7 @@ public class JobTests
 		Until (() => false, 2f);
 		Assert.Equal (3, Named ("spawned(Clone)").Length);
 		Assert.All (Named ("spawned(Clone)"), g => Assert.Contains (g.transform.position, new [] { p0, p1, p2 }));
+		Assert.Contains (p2, Spawns<EnemySpawner5> ("Gun spawn position", new Vector3 (0, 0, -50), 60, true));
 	}
 
 	// Job 12
