@@ -46,7 +46,7 @@ public class EnemySpawner3 : MonoBehaviour {
 			// Otherwise a neighbouring point is used.
 			if (Player != null && Vector3.Distance (spawnObjects [currentSpawnPosition].transform.position, Player.transform.position) > 1) {
 				
-				GameObject enemy = Instantiate (enemies [random], spawnObjects [currentSpawnPosition].transform.position, spawnObjects [currentSpawnPosition].transform.rotation) as GameObject;
+				GameObject enemy = Instantiate (enemies [random], spawnObjects [currentSpawnPosition].transform.position, spawnObjects [currentSpawnPosition].transform.rotation);
 				enemy.transform.parent = enemyParent.transform;
 				
 			} else {
@@ -55,12 +55,12 @@ public class EnemySpawner3 : MonoBehaviour {
 				// points, index 2 uses 1; a lone point is used itself.
 				if (currentSpawnPosition != (spawnObjects.Length - 1)) {
 					
-					GameObject e = Instantiate (enemies [random], spawnObjects [currentSpawnPosition + 1].transform.position, spawnObjects [currentSpawnPosition + 1].transform.rotation) as GameObject;
+					GameObject e = Instantiate (enemies [random], spawnObjects [currentSpawnPosition + 1].transform.position, spawnObjects [currentSpawnPosition + 1].transform.rotation);
 					e.transform.parent = enemyParent.transform;
 					
 				} else {
 					
-					GameObject e = Instantiate (enemies [random], spawnObjects [Mathf.Max (0, currentSpawnPosition - 1)].transform.position, spawnObjects [Mathf.Max (0, currentSpawnPosition - 1)].transform.rotation) as GameObject;
+					GameObject e = Instantiate (enemies [random], spawnObjects [Mathf.Max (0, currentSpawnPosition - 1)].transform.position, spawnObjects [Mathf.Max (0, currentSpawnPosition - 1)].transform.rotation);
 					e.transform.parent = enemyParent.transform;
 					
 				}

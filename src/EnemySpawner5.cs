@@ -47,7 +47,7 @@ public class EnemySpawner5 : MonoBehaviour {
 			// player also takes the neighbour path.
 			if (Player != null && Vector3.Distance (spawnObjects [currentSpawnPosition].transform.position, Player.transform.position) > 10) {
 				
-				GameObject enemy = Instantiate (enemies [random], spawnObjects [currentSpawnPosition].transform.position, spawnObjects [currentSpawnPosition].transform.rotation) as GameObject;
+				GameObject enemy = Instantiate (enemies [random], spawnObjects [currentSpawnPosition].transform.position, spawnObjects [currentSpawnPosition].transform.rotation);
 				enemy.transform.parent = enemyParent.transform;
 				
 			} else {
@@ -56,12 +56,12 @@ public class EnemySpawner5 : MonoBehaviour {
 				// index 4 uses 3; with 1 point, index 0 uses 0.
 				if (currentSpawnPosition != (spawnObjects.Length - 1)) {
 					
-					GameObject e = Instantiate (enemies [random], spawnObjects [currentSpawnPosition + 1].transform.position, spawnObjects [currentSpawnPosition + 1].transform.rotation) as GameObject;
+					GameObject e = Instantiate (enemies [random], spawnObjects [currentSpawnPosition + 1].transform.position, spawnObjects [currentSpawnPosition + 1].transform.rotation);
 					e.transform.parent = enemyParent.transform;
 					
 				} else {
 					
-					GameObject e = Instantiate (enemies [random], spawnObjects [Mathf.Max (0, currentSpawnPosition - 1)].transform.position, spawnObjects [Mathf.Max (0, currentSpawnPosition - 1)].transform.rotation) as GameObject;
+					GameObject e = Instantiate (enemies [random], spawnObjects [Mathf.Max (0, currentSpawnPosition - 1)].transform.position, spawnObjects [Mathf.Max (0, currentSpawnPosition - 1)].transform.rotation);
 					e.transform.parent = enemyParent.transform;
 					
 				}
