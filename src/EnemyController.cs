@@ -93,8 +93,7 @@ public class EnemyController : MonoBehaviour
 				if(!deathcheck)
 				{
 					transform.GetChild (0).GetChild (5).gameObject.GetComponent<Renderer> ().material = newmaterial;
-					Vector3 pos= new Vector3(transform.position.x,transform.position.y,transform.position.z);
-					var dead=Instantiate (deadcharacter, pos, this.transform.rotation);
+					Instantiate (deadcharacter, transform.position, this.transform.rotation);
 					// Destroy takes effect at the end of the frame, so the count and flag lines
 					// below still run this frame.
 					Destroy (this.gameObject);
@@ -160,8 +159,7 @@ public class EnemyController : MonoBehaviour
 				if(!deathcheck)
 				{
 					transform.GetChild (0).GetChild (9).gameObject.GetComponent<Renderer> ().material = newmaterial;
-					Vector3 pos= new Vector3(transform.position.x,transform.position.y,transform.position.z);
-					var dead=Instantiate (deadcharacter, pos, this.transform.rotation);
+					Instantiate (deadcharacter, transform.position, this.transform.rotation);
 					Destroy (this.gameObject);
 					HeroController.KilledEnemyCount ++;
 					deathcheck = true;

@@ -791,8 +791,7 @@ public class HeroController : MonoBehaviour
 		yield return new WaitForSeconds (0.7f);
 		if (particles==false&&particles2==false) {
 			particles = true;
-			clone2 = Instantiate (chunks2, new Vector3 (
-				particlesPos.transform.position.x, particlesPos.transform.position.y, particlesPos.transform.position.z), particlesPos.transform.rotation);
+			clone2 = Instantiate (chunks2, particlesPos.transform.position, particlesPos.transform.rotation);
 			Destroy (clone2, 1f);
 			yield return new WaitForSeconds (1.3f);
 			particles = false;
@@ -809,8 +808,7 @@ public class HeroController : MonoBehaviour
 		yield return new WaitForSeconds (0.7f);
 		if (particles==false&&particles2==false) {
 			particles2 = true;
-			clone21 = Instantiate (chunks2, new Vector3 (
-				particlesPos1.transform.position.x, particlesPos1.transform.position.y, particlesPos1.transform.position.z), particlesPos1.transform.rotation);
+			clone21 = Instantiate (chunks2, particlesPos1.transform.position, particlesPos1.transform.rotation);
 			Destroy (clone21, 1f);
 			yield return new WaitForSeconds (1.7f);
 			particles2 = false;
