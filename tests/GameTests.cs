@@ -8,10 +8,10 @@ using Xunit;
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job of shared/JOBS.md, through the example's level scene and the real classes of src/,
-/// then the rules and branches that those jobs rest on.
+/// What the game does, played through the example's level scene and the real classes of src/, then
+/// the rules and branches that it rests on.
 /// </summary>
-public class JobTests
+public class GameTests
 {
 	const float frame = LevelScene.frame;
 	static readonly Vector3 p0 = new Vector3 (20, 0, 0), p1 = new Vector3 (0, 0, 20), p2 = new Vector3 (-20, 0, 0);
@@ -35,7 +35,6 @@ public class JobTests
 		return done ();
 	}
 
-	// Job 1
 	[Theory]
 	[InlineData ("punchBtn", "punch", 0, true)]
 	[InlineData ("punchBtn2", "attack1", 1, true)]
@@ -58,7 +57,6 @@ public class JobTests
 		Assert.Empty (Named ("debris(Clone)"));
 	}
 
-	// Job 2
 	[Theory]
 	[InlineData ("Enemy", 10)]
 	[InlineData ("BEnemy", 20)]
@@ -87,7 +85,6 @@ public class JobTests
 		Assert.Empty (Named ("blood(Clone)"));
 	}
 
-	// Job 3, for both body plans
 	[Theory]
 	[InlineData ("Enemy", 5, 6)]
 	[InlineData ("BEnemy", 9, 10)]
@@ -123,7 +120,6 @@ public class JobTests
 		Assert.Equal (benemyLife, benemy.GetComponent<EnemyController> ().enemylifecount);
 	}
 
-	// Job 4
 	[Fact]
 	public void PatrollingEnemyLeavesItsPathToChaseAndAttackTheHero ()
 	{
@@ -158,7 +154,6 @@ public class JobTests
 		Assert.True (Vector3.Distance (enemy.transform.position, s.companion.transform.position) <= 1.5f);
 	}
 
-	// Job 5
 	[Fact]
 	public void AttackingEnemyWearsTheHeroDownUntilItDies ()
 	{
@@ -180,7 +175,6 @@ public class JobTests
 		Assert.Equal ("idle", State (enemy));
 	}
 
-	// Job 6
 	[Fact]
 	public void KillsHandTheWaveToEnemySpawner1OnceThenCompleteTheLevel ()
 	{
@@ -230,7 +224,6 @@ public class JobTests
 		Assert.False (s.controller.btns.activeSelf);
 	}
 
-	// Job 7
 	[Fact]
 	public void FlightLiftsTheHeroAndLandingRestoresButtonsAndCamera ()
 	{
@@ -256,7 +249,6 @@ public class JobTests
 		Assert.Equal (s.hero.transform.position + s.camera2.startview, s.camera2.transform.position);
 	}
 
-	// Job 8
 	[Fact]
 	public void EyeLasersAimAtTheNearestEnemyForOneSecond ()
 	{
@@ -277,7 +269,6 @@ public class JobTests
 		Assert.All (eyes, eye => Assert.False (eye.GetComponent<LineRenderer> ().enabled));
 	}
 
-	// Job 9
 	[Fact]
 	public void CamChangeAlternatesTheSecondCameraBetweenStartAndFlyingViews ()
 	{
@@ -289,7 +280,6 @@ public class JobTests
 		}
 	}
 
-	// Job 10
 	[Fact]
 	public void CashIsCountedAndShownAndTheChairShowsTheBombMessageOnce ()
 	{
@@ -330,7 +320,7 @@ public class JobTests
 		Assert.True (s.dialogs.successdialog.activeSelf);
 	}
 
-	// Job 11: a spawner on its own, with three points and a template that does not move.
+	// A spawner on its own, with three points and a template that does not move.
 	static List<Vector3> Spawns<T> (string pointTag, Vector3 player, int count, bool random = false) where T : MonoBehaviour, new()
 	{
 		Engine.Clear ();
@@ -385,7 +375,6 @@ public class JobTests
 		Assert.Contains (p2, Spawns<EnemySpawner5> ("Gun spawn position", new Vector3 (0, 0, -50), 60, true));
 	}
 
-	// Job 12
 	[Fact]
 	public void EnemyCastsAndDrawsItsRayFromRaycubeEachFrame ()
 	{
